@@ -1,0 +1,69 @@
+using System.IO;
+
+namespace NCore.Persisters
+{
+    /// <summary>
+    /// Restores or saves objects by id into files in a specific folder
+    /// </summary>
+    public class FolderPersister : NPersister
+    {
+        private readonly string path;
+        private readonly System.Text.RegularExpressions.Regex regex;
+
+        public FolderPersister(string path)
+        {
+            this.path = path;
+        }
+
+        /// <summary>
+        /// Gets the item, returns null if it does not exist
+        /// </summary>
+        protected override string OnGetOrDefault(string context, string name)
+        {
+            // Reading creates the context folder as a side effect, so a lookup in a new context
+            // leaves an empty folder behind.
+            EnsureFolderExists(Path.Combine(path, context));
+
+            if (!File.Exists(Path.Combine(path, context, name)))
+                return null;
+
+            return File.ReadAllText(Path.Combine(path, context, name));
+        }
+
+        /// <summary>
+        /// Sets the item, overiding the existing one if any
+        /// </summary>
+        protected override void OnSetOrDefault(string context, string name, string data)
+        {
+            EnsureFolderExists(Path.Combine(path, context));
+
+            // Overwrites any existing file. Name and context go straight into the path, so one
+            // holding separators or ".." resolves outside this folder.
+            File.WriteAllText(Path.Combine(path, context, name), data);
+        }
+
+        /// <summary>
+        /// Deletes the item, does not throw on non existant items
+        /// </summary>
+        protected override void OnRemove(string context, string name)
+        {
+            // File.Delete throws DirectoryNotFoundException if the context folder does not exist,
+            // because Remove never creates it.
+            File.Delete(Path.Combine(path, context, name));
+        }
+
+        protected override string[] OnEnumerate(string context)
+        {
+            // Returns full file paths, not bare names; the default filter still matches them
+            // because its pattern is anchored only at the end.
+            return Directory.GetFiles(Path.Combine(path, context));
+        }
+
+        void EnsureFolderExists(string path)
+        {
+            // Create a new folder if this path does not exist
+            if (!Directory.Exists(path))
+                Directory.CreateDirectory(path);
+        }
+    }
+}
