@@ -43,7 +43,7 @@ namespace RSyndication.Google
         mpack = reader.GetMessages(url, Math.Min(max, offset));
 
         for (var i = 1; i <= (offset - 1) / max; i++)
-          mpack = reader.GetMessages(mpack, i == (offset - 1) / max ? offset % max + 1 : offset);
+          mpack = reader.GetMessages(mpack, i == (offset - 1) / max ? (offset - 1) % max + 1 : max);
 
         mpack = reader.GetMessages(mpack, count);
       }

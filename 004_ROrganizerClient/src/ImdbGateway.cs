@@ -48,11 +48,11 @@ namespace ROrganizer.Client
 				string imdbRating = 	HQuery.On(document).Execute("div.general div.info div.starbar-meta b").SelectMany(x => x.Descendants<HText>()).Select(x => x.Value.Split('/')[0].Trim()).FirstOrDefault();
 				// Keeps at most the first three words of the release text, so "12 March 2004
 				// (USA)" becomes "12 March 2004".
-				string imdbPublished = 	HQuery.On(document).Execute("div.info div.info-content a[href='/title/tt" + link+"/releaseinfo'").SelectMany(x => x.Owner.Descendants<HText>()).Select(x => string.Join(" ", x.Value.Trim().Split(' ').Take(3))).FirstOrDefault();
+				string imdbPublished = 	HQuery.On(document).Execute("div.info div.info-content a[href='/title/tt" + link+"/releaseinfo']").SelectMany(x => x.Owner.Descendants<HText>()).Select(x => string.Join(" ", x.Value.Trim().Split(' ').Take(3))).FirstOrDefault();
 				string[] imdbGenres = HQuery.On(document).Execute("div.info div.info-content a[href]").Where(x => x.Attributes["href"].StartsWith("/Sections/Genres/")).SelectMany(x => x.Descendants<HText>()).Select(x => x.Value.Trim()).ToArray();
 				string[] imdbKeywords = 	HQuery.On(document).Execute("div.info div.info-content a[href]").Where(x => x.Attributes["href"].StartsWith("/keyword/")).SelectMany(x => x.Descendants<HText>()).Select(x => x.Value.Trim()).ToArray();
-				string imdbTagline = 	HQuery.On(document).Execute("div.info div.info-content a[href='/title/tt" + link+"/taglines'").SelectMany(x => x.Owner.Descendants<HText>()).Select(x => x.Value.Trim()).FirstOrDefault();
-				string imdbPlot = 	HQuery.On(document).Execute("div.info div.info-content a[href='/title/tt" + link+"/plotsummary'").SelectMany(x => x.Owner.Descendants<HText>()).Select(x => x.Value.Trim()).FirstOrDefault();
+				string imdbTagline = 	HQuery.On(document).Execute("div.info div.info-content a[href='/title/tt" + link+"/taglines']").SelectMany(x => x.Owner.Descendants<HText>()).Select(x => x.Value.Trim()).FirstOrDefault();
+				string imdbPlot = 	HQuery.On(document).Execute("div.info div.info-content a[href='/title/tt" + link+"/plotsummary']").SelectMany(x => x.Owner.Descendants<HText>()).Select(x => x.Value.Trim()).FirstOrDefault();
 
 				short? pRating = null;
 				// Stored as tenths in a short, so "7.8" becomes 78; text that fails to parse

@@ -1,0 +1,12 @@
+using System;
+
+namespace GService
+{
+    public class GException : Exception
+    {
+        public GException(string message)
+            : base(message)
+        {
+        }
+    }
+}
