@@ -106,12 +106,9 @@ namespace ROrganizer.Controllers
 			});
 		}
 
-		// Progress restarts at 0 for each step and counts every item, changed or not.
+		// Progress counts every item of the step, changed or not.
 		private void Run<T>(T[] items, Func<T, bool> action)
 		{
-			Progress = 0;
-			OnChanged();
-
 			for (var i = 0; i < items.Length; i++)
 			{
 				if (action(items[i]))
