@@ -34,15 +34,24 @@ namespace HWorld
             Encoding.RegisterProvider(new Ansi());
         }
 
+        private readonly IDocument document;
+        private readonly Uri address;
+
         private HDocument(IDocument document, Uri address)
         {
-            Document = document;
-            Address = address;
+            this.document = document;
+            this.address = address;
         }
 
-        public Uri Address { get; }
+        public Uri Address
+        {
+            get { return address; }
+        }
 
-        internal IDocument Document { get; }
+        internal IDocument Document
+        {
+            get { return document; }
+        }
 
         public static HDocument Parse(string html, Uri address)
         {
@@ -116,17 +125,26 @@ namespace HWorld
 
     public class HForm
     {
+        private readonly HFormMethod method;
+        private readonly IDictionary<string, string> fields = new Dictionary<string, string>();
+
         internal HForm(string action, HFormMethod method)
         {
             Action = action;
-            Method = method;
+            this.method = method;
         }
 
         public string Action { get; set; }
 
-        public HFormMethod Method { get; }
+        public HFormMethod Method
+        {
+            get { return method; }
+        }
 
-        public IDictionary<string, string> Fields { get; } = new Dictionary<string, string>();
+        public IDictionary<string, string> Fields
+        {
+            get { return fields; }
+        }
 
         public string this[string name]
         {

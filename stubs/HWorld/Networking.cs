@@ -11,12 +11,17 @@ namespace HWorld.Networking
 {
     public class HNetworkChannel
     {
+        private readonly IWebProxy proxy;
+
         public HNetworkChannel(IWebProxy proxy)
         {
-            Proxy = proxy;
+            this.proxy = proxy;
         }
 
-        internal IWebProxy Proxy { get; }
+        internal IWebProxy Proxy
+        {
+            get { return proxy; }
+        }
     }
 
     public class HNetworkSession
@@ -71,6 +76,7 @@ namespace HWorld.Networking
     {
         private readonly byte[] body;
         private readonly Encoding encoding;
+        private readonly Uri address;
 
         internal HNetworkData(WebRequest request)
         {
@@ -79,12 +85,15 @@ namespace HWorld.Networking
                 var memory = new MemoryStream();
                 response.GetResponseStream().CopyTo(memory);
                 body = memory.ToArray();
-                Address = response.ResponseUri;
+                address = response.ResponseUri;
                 encoding = Encoding.GetEncoding(Regex.Match(response.ContentType + ";charset=utf-8", "charset=\"?([\\w-]+)").Groups[1].Value);
             }
         }
 
-        public Uri Address { get; }
+        public Uri Address
+        {
+            get { return address; }
+        }
 
         public string GetText()
         {

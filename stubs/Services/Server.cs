@@ -1,5 +1,5 @@
 // Stand-in for the servers the project talks to, which can't be had here: the reader service and
-// its sign-in (Reader.cs), the ROrganizer service, IMDb title pages and reCAPTCHA (Organizer.cs).
+// its sign-in (Reader.cs), the ROrganizer service (Organizer.cs), IMDb title pages (Imdb.cs) and reCAPTCHA (Recaptcha.cs).
 // One HttpListener on http://*:PORT/ that routes by path whatever the Host, so it answers
 // proxy-style requests and direct ones alike; all state is held in memory.
 using System;
