@@ -1,4 +1,4 @@
-// Stand-in for the ROrganizer service (SOAP 1.1 at /rorganizer/server.php); IMDb and reCAPTCHA go on to Imdb and Recaptcha.
+// Stand-in for the ROrganizer service (SOAP 1.1 at /rorganizer/server.php).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,19 +12,14 @@ namespace Services
     {
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Ns = "urn:rorganizer";
-        private readonly Imdb imdb = new Imdb();
         private readonly Dictionary<string, string> users = new Dictionary<string, string>();
         private readonly Dictionary<string, Link> links = new Dictionary<string, Link>();
         private readonly List<Link> proposals = new List<Link>();
 
-        public Organizer()
-        {
-        }
-
         public bool Handle(HttpListenerContext context)
         {
             if (context.Request.Url.AbsolutePath != "/rorganizer/server.php")
-                return imdb.Handle(context) || Recaptcha.Handle(context);
+                return false;
 
             XElement call = XDocument.Load(context.Request.InputStream).Root.Element(Soap + "Body").Elements().First();
             XElement body;

@@ -14,6 +14,7 @@ namespace Services
         private readonly HttpListener listener = new HttpListener();
         private readonly Reader reader;
         private readonly Organizer organizer;
+        private readonly Imdb imdb = new Imdb();
 
         public Server(int port, string readerAccount)
         {
@@ -59,7 +60,7 @@ namespace Services
         {
             try
             {
-                if (!reader.Handle(context) && !organizer.Handle(context))
+                if (!reader.Handle(context) && !organizer.Handle(context) && !imdb.Handle(context) && !Recaptcha.Handle(context))
                     Reply(context, 404, "text/plain", "Not found");
             }
             catch (Exception e)
