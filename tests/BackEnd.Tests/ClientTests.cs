@@ -56,12 +56,7 @@ namespace BackEnd.Tests
         {
             Stand.NewDataFolder();
             string folder = Stand.NewFolder();
-            byte[] avih = new byte[56], strh = new byte[56];
-            BitConverter.GetBytes(40000).CopyTo(avih, 0);
-            BitConverter.GetBytes(640).CopyTo(avih, 32);
-            BitConverter.GetBytes(480).CopyTo(avih, 36);
-            BitConverter.GetBytes(150000).CopyTo(strh, 32);
-            File.WriteAllBytes(Path.Combine(folder, "a.avi"), Riff("RIFF", "AVI ", Riff("LIST", "hdrl", Riff("avih", "", avih), Riff("LIST", "strl", Riff("strh", "", strh)))));
+            WriteAvi(Path.Combine(folder, "a.avi"), 640, 150000);
             byte[] video = Ebml(0xE0, Ebml(0xB0, 5, 0), Ebml(0xBA, 2, 208));
             byte[] info = Ebml(0x1549A966, Ebml(0x2AD7B1, 15, 66, 64), Ebml(0x4489, Enumerable.Reverse(BitConverter.GetBytes(5400000.0)).ToArray()));
             File.WriteAllBytes(Path.Combine(folder, "b.mkv"), Ebml(0x1A45DFA3, Ebml(0x4282, Encoding.ASCII.GetBytes("matroska"))).Concat(Ebml(0x18538067, info, Ebml(0x1654AE6B, Ebml(0xAE, video)))).ToArray());
@@ -158,13 +153,25 @@ namespace BackEnd.Tests
             return new HashEntry { IsChanged = true, Info = new HashInfo { Hash = hash ?? Guid.NewGuid().ToString("N"), Link = link } };
         }
 
-        private static HashCredentials NewUser(HashGateway gateway)
+        // A user created on the stand-in, with the answer the stand-in keeps for its captcha.
+        internal static HashCredentials NewUser(HashGateway gateway)
         {
             HashCaptcha captcha = gateway.GetCaptcha();
             HashCredentials credentials = new HashCredentials(Guid.NewGuid().ToString("N"), "secret");
             Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, captcha.Image.Take(4));
             Assert.True(gateway.CreateUser(captcha, credentials.Username, credentials.Password, Services.Recaptcha.Answers[captcha.Challenge]));
             return credentials;
+        }
+
+        // An AVI of width x 480 at 25 frames a second.
+        internal static void WriteAvi(string file, int width, int frames)
+        {
+            byte[] avih = new byte[56], strh = new byte[56];
+            BitConverter.GetBytes(40000).CopyTo(avih, 0);
+            BitConverter.GetBytes(width).CopyTo(avih, 32);
+            BitConverter.GetBytes(480).CopyTo(avih, 36);
+            BitConverter.GetBytes(frames).CopyTo(strh, 32);
+            File.WriteAllBytes(file, Riff("RIFF", "AVI ", Riff("LIST", "hdrl", Riff("avih", "", avih), Riff("LIST", "strl", Riff("strh", "", strh)))));
         }
 
         private static byte[] Riff(string id, string type, params byte[][] parts)

@@ -26,7 +26,7 @@ namespace BackEnd.Tests
 
             Assert.Equal("The Shawshank Redemption (1994)", controller.Changes.Single().Title);
             typeof(CommitFormController).GetField("credentials", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(controller, known ? NewUser() : new HashCredentials("nobody", "wrong"));
+                .SetValue(controller, known ? ClientTests.NewUser(new HashGateway()) : new HashCredentials("nobody", "wrong"));
             controller.Commit(null);
             while (controller.IsWorking)
                 Thread.Sleep(10);
@@ -41,7 +41,7 @@ namespace BackEnd.Tests
             Stand.NewDataFolder();
             string folder = Stand.NewFolder();
             HashEntry entry = Hashed(folder, "0111161");
-            Assert.True(new HashGateway().Commit(NewUser(), entry));
+            Assert.True(new HashGateway().Commit(ClientTests.NewUser(new HashGateway()), entry));
 
             Stand.NewDataFolder();
             ApplicationSettings settings = ApplicationSettings.GetInstance();
@@ -66,15 +66,6 @@ namespace BackEnd.Tests
             HashEntry entry = new HashFacility().ComputeHash(file);
             entry.Info.Link = link;
             return entry;
-        }
-
-        private static HashCredentials NewUser()
-        {
-            HashGateway gateway = new HashGateway();
-            HashCaptcha captcha = gateway.GetCaptcha();
-            HashCredentials credentials = new HashCredentials(Guid.NewGuid().ToString("N"), "secret");
-            Assert.True(gateway.CreateUser(captcha, credentials.Username, credentials.Password, Services.Recaptcha.Answers[captcha.Challenge]));
-            return credentials;
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using ROrganizer.Client;
 using ROrganizer.Controllers;
@@ -20,8 +19,8 @@ namespace BackEnd.Tests
         {
             Stand.NewDataFolder();
             string folder = Stand.NewFolder();
-            WriteAvi(Path.Combine(folder, "a.avi"), 640);
-            WriteAvi(Path.Combine(folder, "b.avi"), 1280);
+            ClientTests.WriteAvi(Path.Combine(folder, "a.avi"), 640, 2500);
+            ClientTests.WriteAvi(Path.Combine(folder, "b.avi"), 1280, 2500);
             File.WriteAllText(Path.Combine(folder, "c.txt"), "text");
             HashEntry linked = new HashFacility().ComputeHash(Path.Combine(folder, "b.avi"));
             linked.Info.Link = "0111161";
@@ -77,22 +76,6 @@ namespace BackEnd.Tests
             worker.Stop();
             Assert.True(stopped.Wait(5000));
             Assert.False(worker.IsWorking);
-        }
-
-        private static void WriteAvi(string file, int width)
-        {
-            byte[] avih = new byte[56], strh = new byte[56];
-            BitConverter.GetBytes(40000).CopyTo(avih, 0);
-            BitConverter.GetBytes(width).CopyTo(avih, 32);
-            BitConverter.GetBytes(480).CopyTo(avih, 36);
-            BitConverter.GetBytes(2500).CopyTo(strh, 32);
-            File.WriteAllBytes(file, Chunk("RIFF", "AVI ", Chunk("LIST", "hdrl", Chunk("avih", "", avih), Chunk("LIST", "strl", Chunk("strh", "", strh)))));
-        }
-
-        private static byte[] Chunk(string id, string type, params byte[][] parts)
-        {
-            byte[] body = Encoding.ASCII.GetBytes(type).Concat(parts.SelectMany(x => x)).ToArray();
-            return Encoding.ASCII.GetBytes(id).Concat(BitConverter.GetBytes(body.Length)).Concat(body).ToArray();
         }
     }
 }
