@@ -76,7 +76,7 @@ namespace NCore
         public string[] Enumerate(string context, Regex regex = null)
         {
             // A caller-supplied regex replaces the default identifier filter; names are returned
-            // as OnEnumerate supplies them, which may be full paths.
+            // as OnEnumerate supplies them.
             var values = from name in OnEnumerate(context)
                          where (regex ?? this.regex).IsMatch(name)
                          select name;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using NCore.Persisters;
 using NCore.Serializers;
@@ -10,6 +9,20 @@ namespace BackEnd.Tests
 {
     public class NCoreTests
     {
+        public struct Spot
+        {
+            public int X;
+        }
+
+        public class Kinds
+        {
+            public DayOfWeek Day;
+            public int? None;
+            public int? Some;
+            public Spot Spot;
+            public Part Empty;
+        }
+
         private static XmlSerializer NewSerializer()
         {
             var serializer = new XmlSerializer();
@@ -31,6 +44,14 @@ namespace BackEnd.Tests
             Assert.Equal(sample.Home, back.Home);
             Assert.Equal(new[] { "a", "b" }, Array.ConvertAll(back.Parts, p => p.Title));
             Assert.Equal(2, back.Parts[1].Weight);
+        }
+
+        [Fact]
+        public void EnumsNullablesStructsAndNullObjectsRoundTrip()
+        {
+            var serializer = NewSerializer();
+            var back = serializer.Deserialize<Kinds>(serializer.Serialize<Kinds>(new Kinds { Day = DayOfWeek.Friday, Some = 3, Spot = new Spot { X = 5 } }));
+            Assert.Equal(new object[] { DayOfWeek.Friday, null, 3, 5, null }, new object[] { back.Day, back.None, back.Some, back.Spot.X, back.Empty.Title });
         }
 
         [Fact]
@@ -69,7 +90,8 @@ namespace BackEnd.Tests
 
             Assert.Equal("by id", persister.Get("c", id));
             Assert.Equal("by name", persister.Get("c", "plain"));
-            Assert.Equal(new[] { id.ToString() }, Array.ConvertAll(persister.Enumerate("c"), Path.GetFileName));
+            Assert.Equal(new[] { id.ToString() }, persister.Enumerate("c"));
+            Assert.Empty(persister.Enumerate("new"));
             Assert.Equal(2, persister.Enumerate("c", new Regex("plain|-")).Length);
 
             persister.Remove("c", id);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 
 namespace NCore.Persisters
 {
@@ -47,16 +48,18 @@ namespace NCore.Persisters
         /// </summary>
         protected override void OnRemove(string context, string name)
         {
-            // File.Delete throws DirectoryNotFoundException if the context folder does not exist,
-            // because Remove never creates it.
-            File.Delete(Path.Combine(path, context, name));
+            // Remove never creates the context folder; with no folder there is nothing to delete.
+            if (Directory.Exists(Path.Combine(path, context)))
+                File.Delete(Path.Combine(path, context, name));
         }
 
         protected override string[] OnEnumerate(string context)
         {
-            // Returns full file paths, not bare names; the default filter still matches them
-            // because its pattern is anchored only at the end.
-            return Directory.GetFiles(Path.Combine(path, context));
+            // Like reading, enumerating creates the context folder; bare names are returned, the
+            // same ones Get and Remove take.
+            EnsureFolderExists(Path.Combine(path, context));
+
+            return Directory.GetFiles(Path.Combine(path, context)).Select(Path.GetFileName).ToArray();
         }
 
         void EnsureFolderExists(string path)

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Xml;
 using System.Collections;
+using System.ComponentModel;
 
 namespace NCore.Serializers
 {
@@ -59,7 +60,11 @@ namespace NCore.Serializers
         void OnSerializeObject(Type type, object data, XmlDocument document, XmlElement element)
         {
             // Only public fields are written; properties are skipped, and there is no cycle
-            // detection, so a self-referencing field recurses until the stack overflows.
+            // detection, so a self-referencing field recurses until the stack overflows. A null
+            // object is written as an empty element, so it reads back as a new instance.
+            if (data == null)
+                return;
+
             var childMembers = type.GetFields().Select(field => new { Name = field.Name, Value = field.GetValue(data), Type = field.FieldType });
 
             foreach (var child in childMembers)
@@ -118,7 +123,7 @@ namespace NCore.Serializers
         {
             // Text is converted with the current culture, so numbers and dates written on one
             // culture may fail to parse on another.
-            return Convert.ChangeType(element.InnerText, type);
+            return TypeDescriptor.GetConverter(type).ConvertFromString(element.InnerText);
         }
 
         object OnDeserializeArray(Type type, XmlElement element)
@@ -166,9 +171,9 @@ namespace NCore.Serializers
 
         bool IsPrimitive(Type type)
         {
-            // Every value type counts as primitive, including structs and enums; only string among
-            // classes goes through ChangeType.
-            return !type.IsArray && (!type.IsClass || type == typeof(string));
+            // Value types that convert from text count as primitive, enums and nullables included;
+            // other structs are written field by field. Only string among classes is primitive.
+            return !type.IsArray && (!type.IsClass && TypeDescriptor.GetConverter(type).CanConvertFrom(typeof(string)) || type == typeof(string));
         }
 
         string GetValue(object value)
