@@ -20,6 +20,7 @@ namespace ROrganizer.Client
             ROrganizerProxy.rorganizerPortTypeClient client = HashGateway.CreateClient();
             ROrganizerProxy.LookupInfo info = new ROrganizerProxy.LookupInfo() { Hash = entry.Info.Hash, Timestamp = entry.Info.LinkTimestamp ?? System.DateTime.Parse("2010-01-01") };
             ROrganizerProxy.LookupResult result = client.Lookup(info);
+            client.Close();
 
             if (result == null) return null;
 
@@ -32,6 +33,7 @@ namespace ROrganizer.Client
             ROrganizerProxy.rorganizerPortTypeClient client = HashGateway.CreateClient();
             ROrganizerProxy.CommitInfo info = new ROrganizerProxy.CommitInfo() { Hash = entry.Info.Hash, Link = entry.Info.Link };
             ROrganizerProxy.CommitResult result = client.Commit(credentials.Username, credentials.Password, info);
+            client.Close();
             
             if (result.Success)
                 entry.IsChanged = false;
@@ -64,6 +66,7 @@ namespace ROrganizer.Client
         {
             ROrganizerProxy.rorganizerPortTypeClient client = HashGateway.CreateClient();
             bool result = client.CreateUser(username, password, captcha.Challenge, code);
+            client.Close();
 
             return result;
         }
@@ -72,6 +75,7 @@ namespace ROrganizer.Client
         {
             ROrganizerProxy.rorganizerPortTypeClient client = HashGateway.CreateClient();
             ROrganizerProxy.ProposalInfo[] proposals = client.GetProposals(credentials.Username, credentials.Password);
+            client.Close();
 
             var items = from proposal in proposals
                         select new HashProposal { User = proposal.User, Hash = proposal.Hash, Link = proposal.Link, Added = proposal.Added };
@@ -85,6 +89,7 @@ namespace ROrganizer.Client
             ROrganizerProxy.ProposalInfo parameter = new ROrganizerProxy.ProposalInfo { User = proposal.User, Hash = proposal.Hash, Link = proposal.Link, Added = proposal.Added };
 
             client.AcceptProposal(credentials.Username, credentials.Password, parameter);
+            client.Close();
         }
     }
 }

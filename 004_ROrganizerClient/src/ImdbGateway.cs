@@ -65,9 +65,9 @@ namespace ROrganizer.Client
 				try { pPublished = !string.IsNullOrWhiteSpace(imdbPublished) ? DateTime.Parse(imdbPublished) : (DateTime?)null; } 
 				catch (FormatException)
 				{
-					// Fallback for partial dates such as "March 2004": it needs a four-digit year
-					// and takes the month only if one is named.
-					var match = Regex.Match(imdbPublished, @"((?<month>(January|February|March|April|May|June|July|August|September|October|November|December))|(?<year>[0-9]{4})|\s)*", RegexOptions.IgnoreCase);
+					// Fallback for partial dates such as "March 2004": it needs a four-digit year,
+					// skips a leading day number and takes the month only if one is named.
+					var match = Regex.Match(imdbPublished, @"((?<month>(January|February|March|April|May|June|July|August|September|October|November|December))|(?<year>[0-9]{4})|[0-9]{1,2}|\s)*", RegexOptions.IgnoreCase);
 					if (match.Groups["year"].Value.Length == 4)
 					{
 						// Starts on January 1 of the year and moves forward by the named month, so

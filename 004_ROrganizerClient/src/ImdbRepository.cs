@@ -110,8 +110,8 @@ namespace ROrganizer.Client
 		}
 
 		/// <summary>
-		/// Title, tagline and plot go into CDATA, so Title must not be null; Genres and Keywords
-		/// become repeated elements and must not be null either.
+		/// Title, tagline and plot go into CDATA, a null Title as empty text; Genres and Keywords
+		/// become repeated elements and must not be null.
 		/// </summary>
 		private static XElement Serialize(ImdbEntry entry)
 		{
@@ -120,7 +120,7 @@ namespace ROrganizer.Client
 				new XElement("InfoTimestamp", entry.InfoTimestamp),
 
 				new XElement("Id", entry.Info.Id),
-				new XElement("Title", new XCData(entry.Info.Title)),
+				new XElement("Title", new XCData(entry.Info.Title ?? string.Empty)),
 				new XElement("Rating", !entry.Info.Rating.HasValue ? string.Empty : entry.Info.Rating.Value.ToString()),
 				new XElement("Published", !entry.Info.Published.HasValue ? string.Empty : entry.Info.Published.Value.ToString()),
 				new XElement("Tagline", new XCData(entry.Info.Tagline)),

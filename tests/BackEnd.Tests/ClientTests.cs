@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -85,6 +86,10 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "prison", "friendship", "hope" }, info.Keywords);
             Assert.Equal("Fear can hold you prisoner. Hope can set you free.", info.Tagline);
             Assert.StartsWith("Two men", info.Plot);
+
+            entry.Info.Title = null;
+            new ImdbRepository().SaveOrUpdate(entry);
+            Assert.Equal(string.Empty, new ImdbRepository().Get(file).Info.Title);
         }
 
         [Fact]
@@ -93,6 +98,10 @@ namespace BackEnd.Tests
             Stand.NewDataFolder();
 
             Assert.Equal(new DateTime(2004, 3, 1), Query(null, "0338013").Info.Published);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+            try { Assert.Equal(new DateTime(1994, 10, 1), Query(null, "0111161").Info.Published); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
