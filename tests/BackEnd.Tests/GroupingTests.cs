@@ -40,7 +40,7 @@ namespace BackEnd.Tests
             groups.Bind(byQuality, quality, null, SortOrder.Descending);
             groups.SetKey(quality, x => Formatter.GetResolutionGroup(x.Resolution));
             groups.SetFormat<Resolution>(quality, Formatter.FormatResolution);
-            groups.SetFormat<int?>(quality, Formatter.FormatResolutionGroup);
+            groups.SetTitle<int?>(quality, Formatter.FormatResolutionGroup);
             list.Objects = new[] {
                 new Film { Name = "c", Size = 900L << 20 },
                 new Film { Name = "b", Size = 3000L << 20, Resolution = new Resolution(1920, 1080) },

@@ -3,10 +3,14 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using BrightIdeasSoftware;
 using System.Threading;
 using ROrganizer.Client;
 using ROrganizer.Controllers;
 using ROrganizer.Controllers.Core;
+using ROrganizer.Forms;
+using ROrganizer.Models;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -40,6 +44,17 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "a" }, controller.Entries.Where(controller.Filter).Select(x => x.Name));
             controller.HideLinkedFiles = false;
             Assert.Equal(2, controller.Entries.Count(controller.Filter));
+        }
+
+        [Fact]
+        public void QualityColumnFormatsResolutionsAndGroupTitles()
+        {
+            Stand.NewDataFolder();
+            using (var form = new LibraryManagerForm())
+            {
+                var column = (OLVColumn)typeof(LibraryManagerForm).GetField("chResolution", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(new[] { "1280x720", "", "HD 720", "Unknown" }, new[] { column.ToText(new Resolution(1280, 720)), column.ToText(null), column.ToTitle(720), column.ToTitle(null) });
+            }
         }
 
         [Fact]

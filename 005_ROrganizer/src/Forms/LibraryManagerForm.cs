@@ -57,7 +57,7 @@ namespace ROrganizer.Forms
 			groupper.SetFormat<long>(chSize, Formatter.FormatSize);
 			groupper.SetTitle<long>(chSize, Formatter.FormatSizeGroup);
 
-			groupper.SetFormat<int?>(chResolution, Formatter.FormatResolutionGroup);
+			groupper.SetTitle<int?>(chResolution, Formatter.FormatResolutionGroup);
 			groupper.SetFormat<int>(chRuntime, Formatter.FormatRuntime);
 		}
 
