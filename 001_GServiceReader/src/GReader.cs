@@ -40,8 +40,13 @@ namespace GService.Reader
             HForm form = HFormFactory.FindOn(document, "#gaia_loginform")
                                      .FirstOrDefault();
 
-            // FirstOrDefault can return null here, so a page without the login form throws on this
-            // line rather than with GException.
+            // A page without the login form means the session is already signed in.
+            if (form == null)
+            {
+                isLogged = true;
+                return;
+            }
+
             form["Email"] = credentials.Email;
             form["Passwd"] = credentials.Password;
 
