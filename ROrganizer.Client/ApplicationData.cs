@@ -26,7 +26,7 @@ namespace ROrganizer.Client
 
         public static IDisposable OpenSession(string name)
         {
-            return new DisposableMutext(name);
+            return new DisposableMutex(name);
         }
 
         private static void InitializeFile(string name)
@@ -53,13 +53,13 @@ namespace ROrganizer.Client
             return root;
         }
 
-        private class DisposableMutext : IDisposable
+        private class DisposableMutex : IDisposable
         {
             private string name;
             
             private Mutex mutex;
 
-            public DisposableMutext(string name)
+            public DisposableMutex(string name)
             {
                 this.name = name;
                 this.mutex = new Mutex(false, name);

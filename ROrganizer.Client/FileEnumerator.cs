@@ -42,7 +42,7 @@ namespace ROrganizer.Client
             return new FileInfo(path).Length;
         }
 
-        public static DateTime GetFileTimestmap(string path)
+        public static DateTime GetFileTimestamp(string path)
         {
             return new FileInfo(path).LastWriteTimeUtc.ToUniversalTime();
         }

@@ -43,7 +43,7 @@ namespace ROrganizer.Client
 					File = new FileEntry
 					{
 						Path = file.ToLower(),
-						Timestamp = FileEnumerator.GetFileTimestmap(file)
+						Timestamp = FileEnumerator.GetFileTimestamp(file)
 					},
 					Info = new MetaInfo
 					{
@@ -75,7 +75,7 @@ namespace ROrganizer.Client
 					File = new FileEntry
 					{
 						Path = file.ToLower(),
-						Timestamp = FileEnumerator.GetFileTimestmap(file)
+						Timestamp = FileEnumerator.GetFileTimestamp(file)
 					},
 					Info = new MetaInfo
 					{
@@ -227,7 +227,7 @@ namespace ROrganizer.Client
 			private long ReadLong()
 			{
 				var input = (byte)buffered.ReadByte();
-				var nlzcount = GetNumberOfLeedingZeros(input);
+				var nlzcount = GetNumberOfLeadingZeros(input);
 				// The number of leading zero bits gives the count of extra bytes; the bits up to
 				// and including the marker are masked off, so 0x82 gives 2 and 0x40 0x02 gives 2.
 				var firstByte = StripLeadingBits(input, nlzcount + 1);
@@ -248,7 +248,7 @@ namespace ROrganizer.Client
 			{
 				if (variable)
 				{
-					var nlzCount = GetNumberOfLeedingZeros(array[0]);
+					var nlzCount = GetNumberOfLeadingZeros(array[0]);
 					var firstByte = StripLeadingBits(array[0], nlzCount + 1);
 					array[0] = firstByte;
 				}
@@ -281,7 +281,7 @@ namespace ROrganizer.Client
 				return 0;
 			}
 
-			private int GetNumberOfLeedingZeros(byte value)
+			private int GetNumberOfLeadingZeros(byte value)
 			{
 				int numLeadingZeros = 0;
 

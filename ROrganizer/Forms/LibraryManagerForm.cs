@@ -12,7 +12,7 @@ namespace ROrganizer.Forms
 	internal partial class LibraryManagerForm : Form 
 	{
 		private readonly LibraryManagerFormController controller;
-		private readonly GroupManager<LibraryManagerFormController.Entry, object> groupper;
+		private readonly GroupManager<LibraryManagerFormController.Entry, object> grouper;
 
 		public LibraryManagerForm() 
 		{
@@ -21,7 +21,7 @@ namespace ROrganizer.Forms
 			InitializeComponent();
 			Icon = Program.MainIcon;
 			
-			groupper = new GroupManager<LibraryManagerFormController.Entry, object>(olvFiles, null);
+			grouper = new GroupManager<LibraryManagerFormController.Entry, object>(olvFiles, null);
 			InitializeGroups();
 
 			// The controller is the row filter, so changing HideLinkedFiles takes effect only
@@ -42,23 +42,23 @@ namespace ROrganizer.Forms
 
 		private void InitializeGroups() 
 		{
-			groupper.Bind(tsmiGroupByType, chType, null, SortOrder.Ascending);
-			groupper.SetKey(chType, x => x.Type);
+			grouper.Bind(tsmiGroupByType, chType, null, SortOrder.Ascending);
+			grouper.SetKey(chType, x => x.Type);
 			
-			groupper.Bind(tsmiGroupByFolder, chPath, null, SortOrder.Ascending);
-			groupper.SetKey(chPath, x => x.Path);
+			grouper.Bind(tsmiGroupByFolder, chPath, null, SortOrder.Ascending);
+			grouper.SetKey(chPath, x => x.Path);
 
-			groupper.Bind(tsmiGroupByQuality, chResolution, null, SortOrder.Descending);
-			groupper.SetKey(chResolution, x => Formatter.GetResolutionGroup(x.Resolution));
-			groupper.SetFormat<Resolution>(chResolution, Formatter.FormatResolution);
+			grouper.Bind(tsmiGroupByQuality, chResolution, null, SortOrder.Descending);
+			grouper.SetKey(chResolution, x => Formatter.GetResolutionGroup(x.Resolution));
+			grouper.SetFormat<Resolution>(chResolution, Formatter.FormatResolution);
 
-			groupper.Bind(tsmiGroupBySize, chSize, null, SortOrder.Ascending);
-			groupper.SetKey(chSize, x => Formatter.GetSizeGroup(x.Size));
-			groupper.SetFormat<long>(chSize, Formatter.FormatSize);
-			groupper.SetTitle<long>(chSize, Formatter.FormatSizeGroup);
+			grouper.Bind(tsmiGroupBySize, chSize, null, SortOrder.Ascending);
+			grouper.SetKey(chSize, x => Formatter.GetSizeGroup(x.Size));
+			grouper.SetFormat<long>(chSize, Formatter.FormatSize);
+			grouper.SetTitle<long>(chSize, Formatter.FormatSizeGroup);
 
-			groupper.SetTitle<int?>(chResolution, Formatter.FormatResolutionGroup);
-			groupper.SetFormat<int>(chRuntime, Formatter.FormatRuntime);
+			grouper.SetTitle<int?>(chResolution, Formatter.FormatResolutionGroup);
+			grouper.SetFormat<int>(chRuntime, Formatter.FormatRuntime);
 		}
 
 		protected override void OnClosed(EventArgs e) 
