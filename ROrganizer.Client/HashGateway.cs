@@ -45,10 +45,10 @@ namespace ROrganizer.Client
         {
             HNetworkSession session = new HNetworkSession(null, channel, null);
 
-            string finder = @"http://www.google.com/recaptcha/api/challenge?k=YOUR_RECAPTCHA_PUBLIC_KEY";
+            string challengeUrl = @"http://www.google.com/recaptcha/api/challenge?k=YOUR_RECAPTCHA_PUBLIC_KEY";
             string template = @"http://www.google.com/recaptcha/api/image?c={0}";
 
-            using (HNetworkData source = session.Get(finder, false, null))
+            using (HNetworkData source = session.Get(challengeUrl, false, null))
             {
                 string content = source.GetText();
                 string challenge = Regex.Match(content, @"challenge\s*:\s*'(?<challenge>[^']+)'")

@@ -100,12 +100,12 @@ namespace ROrganizer.Client
 				// Matching on File is exact and case-sensitive, so the same path in another case
 				// is added as a new element.
 				var element = document.Root.Elements().FirstOrDefault(x => x.Element("File").Value == entry.File);
-				var av = Serialize(entry);
+				var serialized = Serialize(entry);
 
 				if (element != null) 
-					element.ReplaceWith(av);
+					element.ReplaceWith(serialized);
 				else 
-					document.Root.Add(av);
+					document.Root.Add(serialized);
 			}
 		}
 

@@ -26,17 +26,17 @@ namespace ROrganizer.Client
 		private MetaEntry AnalyzeAviFile(string file)
 		{
 			using (var stream = File.OpenRead(file))
-			using (var RIFF = new RiffParser(stream))
+			using (var riff = new RiffParser(stream))
 			{
-				var avih = RIFF.GetBlock("AVI ", "hdrl", "avih");
-				var strh = RIFF.GetBlock("AVI ", "hdrl", "strl", "strh");
+				var avih = riff.GetBlock("AVI ", "hdrl", "avih");
+				var strh = riff.GetBlock("AVI ", "hdrl", "strl", "strh");
 
 				if (avih == null || strh == null) return null;
 
 				// The first field of avih is microseconds per frame, and the field at offset 32 of
 				// strh is taken as the frame count.
-				var u = RIFF.ReadLong(avih);
-				var n = RIFF.ReadLong(strh, 32);
+				var microsecondsPerFrame = riff.ReadLong(avih);
+				var frames = riff.ReadLong(strh, 32);
 
 				return new MetaEntry
 				{
@@ -48,9 +48,9 @@ namespace ROrganizer.Client
 					Info = new MetaInfo
 					{
 						Size = FileEnumerator.GetFileSize(file),
-						Width = (int)RIFF.ReadLong(avih, 32),
-						Height = (int)(RIFF.ReadLong(avih, 36)),
-						Runtime = (int)Math.Round((decimal)n * ((decimal)u / 1000000))
+						Width = (int)riff.ReadLong(avih, 32),
+						Height = (int)riff.ReadLong(avih, 36),
+						Runtime = (int)Math.Round((decimal)frames * ((decimal)microsecondsPerFrame / 1000000))
 					},
 				};
 			}
@@ -59,16 +59,16 @@ namespace ROrganizer.Client
 		private MetaEntry AnalyzeMatroskaFile(string file)
 		{
 			using (var stream = File.OpenRead(file))
-			using (var MATROSKA = new MatroskaParser(stream))
+			using (var matroska = new MatroskaParser(stream))
 			{
 				// The ids are given with the length marker stripped, because ReadLong strips it
 				// from ids read out of the file.
-				var c1 = MATROSKA.GetBlock(0x8538067, 0x654AE6B, 0x0000002E, 0x00000060, 0x00000030);
-				var c2 = MATROSKA.GetBlock(0x8538067, 0x654AE6B, 0x0000002E, 0x00000060, 0x0000003A);
-				var c3 = MATROSKA.GetBlock(0x8538067, 0x549A966, 0x000AD7B1);
-				var c4 = MATROSKA.GetBlock(0x8538067, 0x549A966, 0x00000489);
+				var pixelWidth = matroska.GetBlock(0x8538067, 0x654AE6B, 0x0000002E, 0x00000060, 0x00000030);
+				var pixelHeight = matroska.GetBlock(0x8538067, 0x654AE6B, 0x0000002E, 0x00000060, 0x0000003A);
+				var timecodeScale = matroska.GetBlock(0x8538067, 0x549A966, 0x000AD7B1);
+				var duration = matroska.GetBlock(0x8538067, 0x549A966, 0x00000489);
 
-				if (c1 == null || c2 == null || c3 == null || c4 == null) return null;
+				if (pixelWidth == null || pixelHeight == null || timecodeScale == null || duration == null) return null;
 
 				return new MetaEntry
 				{
@@ -80,9 +80,9 @@ namespace ROrganizer.Client
 					Info = new MetaInfo
 					{
 						Size = FileEnumerator.GetFileSize(file),
-						Width = (int)MATROSKA.ReadLong(c1),
-						Height = (int)MATROSKA.ReadLong(c2),
-						Runtime = (int)Math.Round(MATROSKA.ReadLong(c3) * MATROSKA.ReadFloat(c4) / 1000000000),
+						Width = (int)matroska.ReadLong(pixelWidth),
+						Height = (int)matroska.ReadLong(pixelHeight),
+						Runtime = (int)Math.Round(matroska.ReadLong(timecodeScale) * matroska.ReadFloat(duration) / 1000000000),
 					},
 				};
 			}

@@ -67,8 +67,8 @@ namespace ROrganizer {
 		}
 
 		public static bool ShowFileDetails(IWin32Window owner, string path) {
-			using (var rf = new FileDetailsForm(path)) {
-				return rf.ShowDialog(owner) == DialogResult.OK;
+			using (var fdf = new FileDetailsForm(path)) {
+				return fdf.ShowDialog(owner) == DialogResult.OK;
 			}
 		}
 
