@@ -12,9 +12,9 @@ namespace ROrganizer.Client
 	{
 		public ImdbEntry[] All()
 		{
-			using (ApplicationData.OpenSession("ImdbRepository.xml"))
+			using (ApplicationData.OpenSession(ApplicationData.ImdbRepository))
 			{
-				var xdocument = ApplicationData.GetDocument("ImdbRepository.xml");
+				var xdocument = ApplicationData.GetDocument(ApplicationData.ImdbRepository);
 				var serializer = new ImdbSerializer();
 				var items = serializer.Deserialize(xdocument);
 				// Entries whose video file no longer exists on disk are hidden but not removed
@@ -26,9 +26,9 @@ namespace ROrganizer.Client
 
 		public ImdbEntry Get(string filename)
 		{
-			using (ApplicationData.OpenSession("ImdbRepository.xml"))
+			using (ApplicationData.OpenSession(ApplicationData.ImdbRepository))
 			{
-				var xdocument = ApplicationData.GetDocument("ImdbRepository.xml");
+				var xdocument = ApplicationData.GetDocument(ApplicationData.ImdbRepository);
 				var serializer = new ImdbSerializer();
 				// The lookup compares the lowercased name against the stored File value exactly,
 				// so it only finds entries saved under a lowercased path.
@@ -47,12 +47,12 @@ namespace ROrganizer.Client
 		/// </summary>
 		public void SaveOrUpdate(params ImdbEntry[] entries)
 		{
-			using (ApplicationData.OpenSession("ImdbRepository.xml"))
+			using (ApplicationData.OpenSession(ApplicationData.ImdbRepository))
 			{
-				var xdocument = ApplicationData.GetDocument("ImdbRepository.xml");
+				var xdocument = ApplicationData.GetDocument(ApplicationData.ImdbRepository);
 				var serializer = new ImdbSerializer();
 				serializer.Update(xdocument, entries);
-				ApplicationData.UpdateDocument("ImdbRepository.xml", xdocument);
+				ApplicationData.UpdateDocument(ApplicationData.ImdbRepository, xdocument);
 			}
 		}
 	}
