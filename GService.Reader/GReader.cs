@@ -178,9 +178,7 @@ namespace GService.Reader
             string baseUrl = "https://www.google.com/reader/api/0/token?ck={0}&client=scroll&hl=en";
             string tokenUrl = string.Format(baseUrl, ticks);
 
-            var token = network.GetText(tokenUrl);
-
-            return token;
+            return network.GetText(tokenUrl);
         }
 
         /// <summary>

@@ -18,9 +18,7 @@ namespace ROrganizer.Client
                         byte[] hash = generator.ComputeHash(reader);
 
                         DateTime timestamp = new FileInfo(file).LastWriteTimeUtc.ToUniversalTime();
-                        HashEntry entry = new HashEntry { File = file.ToLower(), FileTimestamp = timestamp, Info = new HashInfo { Hash = HashFacility.HashToString(hash), Link = string.Empty } };
-
-                        return entry;
+                        return new HashEntry { File = file.ToLower(), FileTimestamp = timestamp, Info = new HashInfo { Hash = HashFacility.HashToString(hash), Link = string.Empty } };
                     }
                 }
             }

@@ -15,13 +15,12 @@ namespace ROrganizer.Client
 	{
 		public ImdbEntry Query(HashEntry entry, HNetworkChannel channel = null)
 		{
-			var result = new ImdbEntry
+			return new ImdbEntry
 			{
 				File = entry.File,
 				InfoTimestamp = DateTime.Now,
 				Info = Query(entry.Info.Link, channel)
 			};
-			return result;
 		}
 
 		public ImdbInfo Query(HashProposal proposal, HNetworkChannel channel = null)

@@ -19,8 +19,7 @@ namespace ROrganizer.Client
 				var items = serializer.Deserialize(xdocument);
 				// Entries whose video file no longer exists on disk are hidden but not removed
 				// from the store.
-				var result = items.Where(x => System.IO.File.Exists(x.File)).ToArray();
-				return result;
+				return items.Where(x => System.IO.File.Exists(x.File)).ToArray();
 			}
 		}
 
