@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace ROrganizer.Forms.Core
@@ -21,6 +22,11 @@ namespace ROrganizer.Forms.Core
 
 		public static void ExecuteAndWatch<T1, T2>(this Control control, Action<T1, T2> action, T1 first, T2 second)
 		{
+			// Under Mono a blocking service call can complete through the current context, which
+			// this thread can't serve while it waits; so the action runs with none.
+			var context = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(null);
+
 			try
 			{
 				action(first, second);
@@ -28,6 +34,10 @@ namespace ROrganizer.Forms.Core
 			catch (Exception e)
 			{
 				MessageBox.Show(control, e.Message, control.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				SynchronizationContext.SetSynchronizationContext(context);
 			}
 		}
 	}
